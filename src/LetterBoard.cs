@@ -44,6 +44,7 @@ public class LetterBoard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     public void OnBeginDrag(PointerEventData eventData)
     {
         BezierManager.Instance.curBezierIndex = 0;
+        BezierManager.Instance.needIncreaseBezierIndex = false;
         UpdateSelectedTiles(eventData.position);
     }
 
@@ -312,5 +313,32 @@ public class LetterBoard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 
     private void UpdateLine() 
     {
+        if (!m_EnableLine)
+        {
+            return;
+        }
+
+        // Hiding every piece returns the segments to their pool; the end piece is hidden with them.
+        for (int i = 0; i < m_LineContainer.childCount; i++)
+        {
+            m_LineContainer.GetChild(i).gameObject.SetActive(false);
+        }
+        // One segment from each picked tile to the next, centred between them and turned along
+        // the line; its length is converted from screen pixels to canvas units.
+        for (int i = 1; i < m_SelectedLetterTiles.Count; i++)
+        {
+            Vector3 from = m_SelectedLetterTiles[i - 1].transform.position;
+            Vector3 delta = m_SelectedLetterTiles[i].transform.position - from;
+            RectTransform segment = m_LineSegmentPool.GetObject().transform as RectTransform;
+            segment.position = from + delta * 0.5f;
+            segment.sizeDelta = new Vector2(delta.magnitude / m_UICanvas.scaleFactor, segment.sizeDelta.y);
+            segment.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(delta.y, delta.x) * Mathf.Rad2Deg);
+            segment.gameObject.SetActive(true);
+        }
+        if (m_SelectedLetterTiles.Count > 0)
+        {
+            m_LineEnd.transform.position = m_SelectedLetterTiles[m_SelectedLetterTiles.Count - 1].transform.position;
+            m_LineEnd.gameObject.SetActive(true);
+        }
 	}
 }

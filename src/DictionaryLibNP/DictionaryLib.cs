@@ -99,8 +99,18 @@ namespace DictionaryLibNP {
 			return isSucceedFindIt;
 		}
 
+		/// <summary>
+		/// The words whose letters each appear in the given letters exactly as often.
+		/// </summary>
 		public string[] GetWordsByLetters(List<char> letters) {
-			return null;
+			string lettersStr = new string (letters.ToArray ());
+			List<string> words = new List<string> ();
+			foreach (KeyValuePair<string, List<string>> curKVPInfo in letters2Words) {
+				if (isSubStr (curKVPInfo.Key, lettersStr)) {
+					words.AddRange (curKVPInfo.Value);
+				}
+			}
+			return words.ToArray ();
 		}
 
 		private void classifyWords() {
