@@ -64,7 +64,7 @@ public static class Program
         List<string> foundWords = (List<string>)typeof(GameManager).GetField("m_FoundWords", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(scene.Game);
         int found = foundWords.Count;
         int extra = scene.Game.FoundExtraWords.Count;
-        int completed = scene.Game.CompletedLevels.Count(level => level.Value);
+        string level = LevelKey(scene.Game.SelfDataInfo);
 
         scene.Drag(word);
         Console.WriteLine("  picked: " + scene.PickedText.text);
@@ -76,7 +76,7 @@ public static class Program
         Console.WriteLine("  line segments: " + GameScene.Children(scene.LineContainer).Count(t => t.name.StartsWith("LineSegment")));
         scene.Release();
 
-        if (scene.Game.CompletedLevels.Count(level => level.Value) > completed)
+        if (LevelKey(scene.Game.SelfDataInfo) != level)
         {
             Console.WriteLine("  outcome: answer, level completed");
         }
@@ -103,9 +103,7 @@ public static class Program
             + ", buttons " + (scene.DoorButtons.activeSelf ? "shown" : "hidden") + ", switch: " + scene.DoorText.text);
         if (screen is UIScreenPlay)
         {
-            PlayerInfo player = scene.Game.SelfDataInfo;
-            Console.WriteLine("level " + player.nCurContent + "_" + player.nCurChapterIndex + "%" + player.nCurLevelIndex
-                + "   tiles: " + string.Join(" ", scene.Tiles.Select(tile => tile.Letter + "@" + tile.transform.position)));
+            Console.WriteLine("level " + LevelKey(scene.Game.SelfDataInfo) + "   tiles: " + string.Join(" ", scene.Tiles.Select(tile => tile.Letter + "@" + tile.transform.position)));
             return;
         }
         List<Transform> rows = GameScene.Children(screen is UIScreenLevels ? scene.LevelRows : scene.ChapterRows);
@@ -113,6 +111,11 @@ public static class Program
         {
             Console.WriteLine("  " + (i + 1) + ". " + RowText(rows[i]));
         }
+    }
+
+    private static string LevelKey(PlayerInfo player)
+    {
+        return player.nCurContent + "_" + player.nCurChapterIndex + "%" + player.nCurLevelIndex;
     }
 
     private static string RowText(Transform row)
