@@ -21,51 +21,51 @@ namespace Games.Table
         /// more separators than declared columns overruns textArray and throws. Returns null for an
         /// empty row.
         /// </summary>
-        private static string[] MySplit(string str, string[] nTypeList, string regix)
+        private static string[] MySplit(string str, string[] nTypeList, string separator)
         {
             if (string.IsNullOrEmpty(str))
             {
                 return null;
             }
             string[] textArray = new string[nTypeList.Length];
-            int num = 0;
+            int cellIndex = 0;
             int startIndex = 0;
             while (startIndex <= str.Length)
             {
-                int num3 = str.IndexOf(regix, startIndex);
-                if (num3 < 0)
+                int separatorIndex = str.IndexOf(separator, startIndex);
+                if (separatorIndex < 0)
                 {
-                    string str2 = str.Substring(startIndex);
+                    string lastCell = str.Substring(startIndex);
                     // An empty trailing cell becomes "--" unless its column type is "string", so
                     // numeric columns can later be filled from the previous row.
-                    if (string.IsNullOrEmpty(str2) && (nTypeList[num].ToLower() != "string"))
+                    if (string.IsNullOrEmpty(lastCell) && (nTypeList[cellIndex].ToLower() != "string"))
                     {
-                        textArray[num++] = "--";
+                        textArray[cellIndex++] = "--";
                     }
                     else
                     {
-                        textArray[num++] = str2;
+                        textArray[cellIndex++] = lastCell;
                     }
                     break;
                 }
                 // Two separators in a row mean an empty cell: "--" for non-string columns, an
                 // empty string for string columns.
-                if (startIndex == num3)
+                if (startIndex == separatorIndex)
                 {
-                    if (nTypeList[num].ToLower() != "string")
+                    if (nTypeList[cellIndex].ToLower() != "string")
                     {
-                        textArray[num++] = "--";
+                        textArray[cellIndex++] = "--";
                     }
                     else
                     {
-                        textArray[num++] = string.Empty;
+                        textArray[cellIndex++] = string.Empty;
                     }
                 }
                 else
                 {
-                    textArray[num++] = str.Substring(startIndex, num3 - startIndex);
+                    textArray[cellIndex++] = str.Substring(startIndex, separatorIndex - startIndex);
                 }
-                startIndex = num3 + 1;
+                startIndex = separatorIndex + 1;
             }
             return textArray;
         }
@@ -77,139 +77,138 @@ namespace Games.Table
         /// </summary>
         public static bool ReaderPList(string xmlFile, SerializableTable _fun, Dictionary<int, List<object>> _hash)
         {
-            string[] strArray = xmlFile.Split(new char[] { '.' });
-            string fileName = strArray[0].Substring(6);
-            List<string> list = new List<string>();
-            int num = 0;
+            string[] fileNameParts = xmlFile.Split(new char[] { '.' });
+            string fileName = fileNameParts[0].Substring(6);
+            List<string> lines = new List<string>();
+            int partIndex = 0;
             while (true)
             {
-                string str2 = string.Empty;
-                if (num > 0)
+                string partSuffix = string.Empty;
+                if (partIndex > 0)
                 {
-                    str2 = "-" + num.ToString();
+                    partSuffix = "-" + partIndex.ToString();
                 }
-                string[] strArray2 = null;
+                string[] partLines = null;
                 // A copy under persistentDataPath takes precedence over the built-in Resources
                 // asset for the same part.
-                string path = Application.persistentDataPath + "/ResData/Table/" + fileName + str2 + ".txt";
+                string path = Application.persistentDataPath + "/ResData/Table/" + fileName + partSuffix + ".txt";
                 if (File.Exists(path))
                 {
-                    StreamReader reader = null;
-                    reader = File.OpenText(path);
-                    string str3 = reader.ReadToEnd();
+                    StreamReader reader = File.OpenText(path);
+                    string text = reader.ReadToEnd();
                     reader.Close();
-                    strArray2 = str3.Split(new char[] { '\n' });
+                    partLines = text.Split(new char[] { '\n' });
                 }
                 else
                 {
-                    TextAsset asset = Resources.Load(strArray[0] + str2, typeof(TextAsset)) as TextAsset;
+                    TextAsset asset = Resources.Load(fileNameParts[0] + partSuffix, typeof(TextAsset)) as TextAsset;
                     if (null != asset)
                     {
-                        strArray2 = asset.text.Split(new char[] { '\n' });
+                        partLines = asset.text.Split(new char[] { '\n' });
                     }
                 }
                 // Stops at the first part that exists in neither place, so a gap in numbering
                 // hides all later parts.
-                if (strArray2 == null)
+                if (partLines == null)
                 {
                     break;
                 }
-                foreach (string str4 in strArray2)
+                foreach (string line in partLines)
                 {
-                    list.Add(str4);
+                    lines.Add(line);
                 }
-                num++;
+                partIndex++;
             }
-            int index = 0;
+            int rowIndex = 0;
             string[] nTypeList = null;
-            foreach (string str5 in list)
+            foreach (string row in lines)
             {
                 int nkey = -1;
                 // Row 1 holds the column types; rows 0, 2 and 3 are skipped, and data starts at
                 // row 4. The header rows of later parts are read as data because numbering runs
                 // across the joined list.
-                if (index == 1)
+                if (rowIndex == 1)
                 {
-                    string str6 = str5;
-                    if ((str6.Length >= 1) && (str6[str6.Length - 1] == '\r'))
+                    string typeRow = row;
+                    if ((typeRow.Length >= 1) && (typeRow[typeRow.Length - 1] == '\r'))
                     {
-                        str6 = str6.TrimEnd(new char[] { '\r' });
+                        typeRow = typeRow.TrimEnd(new char[] { '\r' });
                     }
-                    nTypeList = str6.Split(new char[] { '\t' });
+                    nTypeList = typeRow.Split(new char[] { '\t' });
                     // m_Value keeps the last non-empty value per column so blank cells can inherit
                     // it.
                     m_Value = new string[nTypeList.Length];
-                    index++;
+                    rowIndex++;
                 }
                 else
                 {
-                    index++;
-                    if (index < 4)
+                    rowIndex++;
+                    if (rowIndex < 4)
                     {
                         continue;
                     }
-                    if (string.IsNullOrEmpty(str5))
+                    if (string.IsNullOrEmpty(row))
                     {
                         continue;
                     }
-                    if (str5[0] == '#')
+                    if (row[0] == '#')
                     {
                         continue;
                     }
-                    string str7 = str5;
-                    if ((str7.Length >= 1) && (str7[str7.Length - 1] == '\r'))
+                    string dataRow = row;
+                    if ((dataRow.Length >= 1) && (dataRow[dataRow.Length - 1] == '\r'))
                     {
-                        str7 = str7.TrimEnd(new char[] { '\r' });
+                        dataRow = dataRow.TrimEnd(new char[] { '\r' });
                     }
-                    string[] strArray5 = MySplit(str7, nTypeList, "\t");
-                    if (strArray5.Length == 0)
+                    string[] cells = MySplit(dataRow, nTypeList, "\t");
+                    if (cells.Length == 0)
                     {
                         continue;
                     }
-                    string str8 = strArray5[0];
-                    string[] strArray6 = new string[strArray5.Length];
+                    string key = cells[0];
+                    string[] values = new string[cells.Length];
                     // A row with an empty or "--" key continues the previous keyed row: it reuses
                     // m_Key and fills blank cells from m_Value. m_Key is static, so before any
                     // keyed row it holds an empty string and int.Parse throws.
-                    if (string.IsNullOrEmpty(str8) || str8.Equals("--"))
+                    if (string.IsNullOrEmpty(key) || key.Equals("--"))
                     {
-                        str8 = m_Key;
-                        nkey = int.Parse(str8);
-                        strArray6[0] = str8;
-                        for (int j = 1; j < strArray5.Length; j++)
+                        key = m_Key;
+                        nkey = int.Parse(key);
+                        values[0] = key;
+                        for (int j = 1; j < cells.Length; j++)
                         {
-                            if (string.IsNullOrEmpty(strArray5[j]) || (strArray5[j] == "--"))
+                            if (string.IsNullOrEmpty(cells[j]) || (cells[j] == "--"))
                             {
-                                strArray6[j] = m_Value[j];
+                                values[j] = m_Value[j];
                             }
                             else
                             {
-                                strArray6[j] = strArray5[j];
-                                m_Value[j] = strArray5[j];
+                                values[j] = cells[j];
+                                m_Value[j] = cells[j];
                             }
                         }
                     }
                     else
                     {
-                        m_Key = str8;
-                        nkey = int.Parse(str8);
+                        m_Key = key;
+                        nkey = int.Parse(key);
                         // A keyed row resets the carry-over: its "--" cells become "0" both here
                         // and in m_Value.
-                        for (int k = 0; k < strArray5.Length; k++)
+                        for (int k = 0; k < cells.Length; k++)
                         {
-                            if (strArray5[k] == "--")
+                            if (cells[k] == "--")
                             {
-                                strArray6[k] = "0";
+                                values[k] = "0";
                                 m_Value[k] = "0";
                             }
                             else
                             {
-                                strArray6[k] = strArray5[k];
-                                m_Value[k] = strArray5[k];
+                                values[k] = cells[k];
+                                m_Value[k] = cells[k];
                             }
                         }
                     }
-                    _fun(strArray6, nkey, _hash);
+                    _fun(values, nkey, _hash);
                 }
             }
             return true;
@@ -264,9 +263,9 @@ namespace Games.Table
             foreach (KeyValuePair<int, List<object>> pair in _hash)
             {
                 List<Tab_ContentInfo> list = new List<Tab_ContentInfo>();
-                foreach (object obj2 in pair.Value)
+                foreach (object row in pair.Value)
                 {
-                    list.Add((Tab_ContentInfo) obj2);
+                    list.Add((Tab_ContentInfo) row);
                 }
                 g_ContentInfo.Add(pair.Key, list);
             }
