@@ -118,7 +118,7 @@ namespace Games.Table
         /// </summary>
         public string GetWordbyIndex(int idx)
         {
-            if (idx >= 0 && idx < 10)
+            if (idx >= 0 && idx < getWordCount())
                 return this.m_Word[idx];
             else 
                 return String.Empty;
@@ -126,7 +126,7 @@ namespace Games.Table
 
         public static bool LoadTable(Dictionary<int, List<object>> _tab)
         {
-            if (!TableManager.ReaderPList(GetInstanceFile(), new SerializableTable(Tab_ContentInfo.SerializableTable), _tab))
+            if (!TableManager.ReaderPList(GetInstanceFile(), SerializableTable, _tab))
             {
                 return false;
             }
@@ -139,30 +139,30 @@ namespace Games.Table
         /// </summary>
         public static void SerializableTable(string[] valuesList, int skey, Dictionary<int, List<object>> _hash)
         {
-            if (valuesList.Length != 18)
+            if (valuesList.Length != (int)_ID.MAX_RECORD)
             {
                 return;
             }                           
             Tab_ContentInfo info = new Tab_ContentInfo
             {
-                m_ChapterName = valuesList[4],
-                m_ContentKey = TableManager.ConvertToInt32(valuesList[2]),
-                m_ContentName = valuesList[3],
-                m_Id = TableManager.ConvertToInt32(valuesList[0]),                
-                m_Letters = valuesList[5],
-                m_LevelDesc = valuesList[6],
-                m_LevelName = valuesList[7],
+                m_ChapterName = valuesList[(int)_ID.ID_CHAPTERNAME],
+                m_ContentKey = TableManager.ConvertToInt32(valuesList[(int)_ID.ID_CONTENTKEY]),
+                m_ContentName = valuesList[(int)_ID.ID_CONTENTNAME],
+                m_Id = TableManager.ConvertToInt32(valuesList[(int)_ID.ID_ID]),                
+                m_Letters = valuesList[(int)_ID.ID_LETTERS],
+                m_LevelDesc = valuesList[(int)_ID.ID_LEVELDESC],
+                m_LevelName = valuesList[(int)_ID.ID_LEVELNAME],
                 m_Word = {
-                    [0] = valuesList[8],
-                    [1] = valuesList[9],
-                    [2] = valuesList[10],
-                    [3] = valuesList[11],
-                    [4] = valuesList[12],
-                    [5] = valuesList[13],
-                    [6] = valuesList[14],
-                    [7] = valuesList[15],
-                    [8] = valuesList[16],
-                    [9] = valuesList[17]
+                    [0] = valuesList[(int)_ID.ID_WORD1],
+                    [1] = valuesList[(int)_ID.ID_WORD2],
+                    [2] = valuesList[(int)_ID.ID_WORD3],
+                    [3] = valuesList[(int)_ID.ID_WORD4],
+                    [4] = valuesList[(int)_ID.ID_WORD5],
+                    [5] = valuesList[(int)_ID.ID_WORD6],
+                    [6] = valuesList[(int)_ID.ID_WORD7],
+                    [7] = valuesList[(int)_ID.ID_WORD8],
+                    [8] = valuesList[(int)_ID.ID_WORD9],
+                    [9] = valuesList[(int)_ID.ID_WORD10]
                 }
         };
             if (_hash.ContainsKey(skey))
