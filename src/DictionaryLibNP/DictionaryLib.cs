@@ -43,7 +43,7 @@ namespace DictionaryLibNP {
 			while (true) {
 				int temp = inStr.IndexOf (c, begin_index);
 				if (temp != -1) {
-					count = ++count;
+					++count;
 					begin_index = temp + 1;
 				} else {
 					break;
@@ -126,23 +126,23 @@ namespace DictionaryLibNP {
 			letters2Words = new SortedDictionary<string, List<string>> ();
 			contentInfos = new Dictionary<int, ContentInfo> ();
 
-			object curDictInfo = null;
+			Dictionary<char, object> curDictInfo = null;
 			foreach (string w in words) {
 				curDictInfo = keyDict;
 				char[] cs = w.ToCharArray ();
 				for (int i = 0; i < cs.Length; ++i) {
 					char c = cs [i];
 					c = char.ToLower (c);
-					if (((Dictionary<char, object>)curDictInfo).ContainsKey (c)) {
-						curDictInfo = ((Dictionary<char, object>)curDictInfo) [c];
+					if (curDictInfo.ContainsKey (c)) {
+						curDictInfo = (Dictionary<char, object>)curDictInfo [c];
 					} else {
 						Dictionary<char, object> tempDict = new Dictionary<char, object>();
-						((Dictionary<char, object>)curDictInfo).Add (c, tempDict);
+						curDictInfo.Add (c, tempDict);
 						curDictInfo = tempDict;
 					}
 					if (i == cs.Length - 1) {
-						if (!((Dictionary<char, object>)curDictInfo).ContainsKey (END_FLAG)) {
-							((Dictionary<char, object>)curDictInfo).Add (END_FLAG, null);
+						if (!curDictInfo.ContainsKey (END_FLAG)) {
+							curDictInfo.Add (END_FLAG, null);
 						}
 						// Sorts the original-case letters of the word, so keys are case-sensitive
 						// even though the tree is not.
@@ -194,10 +194,10 @@ namespace DictionaryLibNP {
 								}
 								// Word cells holding "0" or "-1" are treated as empty slots and
 								// skipped.
-								if (tempWord.Equals(string.Format("{0}", 0))) {
+								if (tempWord.Equals("0")) {
 									continue;
 								}
-								if (tempWord.Equals(string.Format("{0}", -1))) {
+								if (tempWord.Equals("-1")) {
 									continue;
 								}
 								tempLevelInfo.words.Add(tempWord);
@@ -207,7 +207,7 @@ namespace DictionaryLibNP {
 					}
 				}
 			}
-			SingletonComponent<GameManager>.Instance.ContentCount = contentInfos.Count;
+			GameManager.Instance.ContentCount = contentInfos.Count;
 		}
 
 		/// <summary>
@@ -218,25 +218,25 @@ namespace DictionaryLibNP {
 			if (contentInfos.ContainsKey (contentIndex)) {
 				curContentInfo = contentInfos [contentIndex];
 			} else {
-				if (contentIndex > SingletonComponent<GameManager>.Instance.ContentCount) {
+				if (contentIndex > GameManager.Instance.ContentCount) {
 					Debug.Log ("Win");
 				}
 				return false;
 			}
-			StartChapter (SingletonComponent<GameManager>.Instance.SelfDataInfo.nCurChapterIndex);
+			StartChapter (GameManager.Instance.SelfDataInfo.nCurChapterIndex);
 			return true;
 		}
 
 		public void StartChapter(int chapterIndex) {
 			// The chapter index counts from 1, so it is allowed to equal Count. A value of 0 or
 			// less still passes this check and then fails in StartLevels.
-			if(SingletonComponent<GameManager>.Instance.SelfDataInfo.nCurChapterIndex <= curContentInfo.chapters.Count)
+			if(GameManager.Instance.SelfDataInfo.nCurChapterIndex <= curContentInfo.chapters.Count)
 				StartLevels ();
 		}
 
 		public void StartLevels() {
 			// Throws if the saved chapter index is below 1.
-			Chapter tempChapterInfo = curContentInfo.chapters [SingletonComponent<GameManager>.Instance.SelfDataInfo.nCurChapterIndex - 1];
+			Chapter tempChapterInfo = curContentInfo.chapters [GameManager.Instance.SelfDataInfo.nCurChapterIndex - 1];
 			List<Level> tempLevelInfos = tempChapterInfo.levels;
 			if (curLevelDatas != null) {
 				curLevelDatas = null;
@@ -252,12 +252,12 @@ namespace DictionaryLibNP {
 				// content 2, chapter 3, level 4 gives "2_3%4". Keys already present keep their
 				// value, so earlier progress is not reset.
 				string mark = string.Format("{0}_{1}%{2}"
-					,SingletonComponent<GameManager>.Instance.SelfDataInfo.nCurContent
-					,SingletonComponent<GameManager>.Instance.SelfDataInfo.nCurChapterIndex
+					,GameManager.Instance.SelfDataInfo.nCurContent
+					,GameManager.Instance.SelfDataInfo.nCurChapterIndex
 					,i + 1
 				);
-				if(!SingletonComponent<GameManager>.Instance.CompletedLevels.ContainsKey(mark))
-					SingletonComponent<GameManager>.Instance.CompletedLevels.Add(mark, false);
+				if(!GameManager.Instance.CompletedLevels.ContainsKey(mark))
+					GameManager.Instance.CompletedLevels.Add(mark, false);
 			}
 		}
 
