@@ -10,17 +10,17 @@ public class DoorController : MonoBehaviour
     [SerializeField]
     Text m_ContentFunText = null;
 
-    public static DoorController Instant { get; private set; }
+    public static DoorController Instance { get; private set; }
     public bool IsNeedShowContent { get; private set; }
 
 
     /// <summary>
-    /// Sets the static Instant on Awake and clears it on destroy, so other code sees null while no
+    /// Sets the static Instance on Awake and clears it on destroy, so other code sees null while no
     /// door panel exists.
     /// </summary>
     void Awake()
     {
-        Instant = this;
+        Instance = this;
         IsNeedShowContent = false;
         m_ContentFunText.text = "打开分类功能";
     }
@@ -32,7 +32,7 @@ public class DoorController : MonoBehaviour
 
     void OnDestroy()
     {
-        Instant = null;
+        Instance = null;
     }
 
     /** 一级按钮回调 */
@@ -104,7 +104,7 @@ public class DoorController : MonoBehaviour
     {
         foreach (KeyValuePair<int, ContentInfo> info in GameManager.Instance.DictionaryLibInfo.contentInfos) 
         {
-            string tile = string.Empty;
+            string mark = string.Empty;
             for (int i = 0; i < info.Value.chapters.Count; i++) 
             {
                 for (int j = 0; j < info.Value.chapters[i].levels.Count; j++) 
@@ -112,8 +112,8 @@ public class DoorController : MonoBehaviour
                     // Builds the key "content_chapter%level" with 1-based chapter and level
                     // numbers, e.g. content 3, chapter 1, level 2 gives "3_1%2". It must match the
                     // key format read by the completion checks. Save runs once per level.
-                    tile = string.Format("{0}_{1}%{2}", info.Key, i + 1, j + 1);
-                    GameManager.Instance.CompletedLevels[tile] = true;
+                    mark = string.Format("{0}_{1}%{2}", info.Key, i + 1, j + 1);
+                    GameManager.Instance.CompletedLevels[mark] = true;
                     GameManager.Instance.Save();
                 }
             }

@@ -109,9 +109,9 @@ public class LetterBoard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             // Radius is 55% of half the container width. Tile i sits at angle 2πi/n measured
             // clockwise from the top, e.g. with 4 letters the tiles are at the top, right, bottom
             // and left.
-            float radio = panRectTransform.sizeDelta.x * 0.5f * 0.55f;
+            float radius = panRectTransform.sizeDelta.x * 0.5f * 0.55f;
             float angle = (2 * Mathf.PI) / iLength * i;
-            letterTile.transform.localPosition = new Vector3(radio * Mathf.Sin(angle), radio * Mathf.Cos(angle), 0);
+            letterTile.transform.localPosition = new Vector3(radius * Mathf.Sin(angle), radius * Mathf.Cos(angle), 0);
 
             letterTile.gameObject.SetActive(true);
             float scale = 0.8f;
@@ -192,7 +192,7 @@ public class LetterBoard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
         {
             if (m_LetterTiles[i] != null)
             {
-                Vector2 tilePos = (Vector2)Camera.main.WorldToScreenPoint(m_LetterTiles[i].transform.position);                   //取得 相机下 的格子的坐标
+                Vector2 tilePos = Camera.main.WorldToScreenPoint(m_LetterTiles[i].transform.position);                   //取得 相机下 的格子的坐标
                 var tileRT = m_LetterTiles[i].transform as RectTransform;
                 // Tile size is converted from canvas units to screen pixels with the canvas scale
                 // factor so it matches the pointer position.

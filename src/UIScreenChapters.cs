@@ -15,7 +15,7 @@ public class UIScreenChapters : UIScreen
     {
         ClearRows();
         PlayerInfo player = GameManager.Instance.SelfDataInfo;
-        bool showContent = DoorController.Instant && DoorController.Instant.IsNeedShowContent;
+        bool showContent = DoorController.Instance && DoorController.Instance.IsNeedShowContent;
         foreach (KeyValuePair<int, ContentInfo> content in GameManager.Instance.DictionaryLibInfo.contentInfos)
         {
             if (showContent)
